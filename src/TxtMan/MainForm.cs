@@ -43,13 +43,14 @@ namespace TxtMan
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            // The saved options are read before LoadOptions applies them.
+            oOptions.Load();
             LoadOptions();
             // The name column takes the width left after Date and Time (60 + 85 = 145) and 10 more
             // pixels: on a 320-wide list that is 320 - 145 - 2 - 8 = 165.
             listThreads.Columns[0].Width = listThreads.Width - 145 - 2 - 8;
             oThreads = new ThreadList(FolderName.Inbox);
             RefreshThreadList();
-            oOptions.Load();
             oPtrMainForm = GetForegroundWindow();
         }
 
@@ -58,6 +59,11 @@ namespace TxtMan
             // Reads oOptions, so whatever values it holds at this point decide the sound and the
             // interception mode.
             oSound = new Sound(oOptions.NewMsgSoundFullPath);
+            // The interceptor of the options before is disposed, so each text is handled once.
+            if (oInterceptor != null)
+            {
+                oInterceptor.Dispose();
+            }
             if (oOptions.DontTrapMsgs)
             {
                 // Notify leaves an incoming text in the system inbox as well.

@@ -94,7 +94,7 @@ namespace TxtMan
             System.Collections.ArrayList aFiles = new System.Collections.ArrayList(sFiles.Length);
             for (int i = 0; i < sFiles.Length; i++)
             {
-                aFiles.Add(sFiles[i].Replace(sPath, "").Replace(".css", ""));
+                aFiles.Add(System.IO.Path.GetFileNameWithoutExtension(sFiles[i]));
             }
 
             aFiles.Sort();
@@ -109,7 +109,7 @@ namespace TxtMan
             System.Collections.ArrayList aFiles = new System.Collections.ArrayList(sFiles.Length);
             for (int i = 0; i < sFiles.Length; i++)
             {
-                aFiles.Add(sFiles[i].Replace("\\Windows\\", "").Replace(".wav", ""));
+                aFiles.Add(System.IO.Path.GetFileNameWithoutExtension(sFiles[i]));
             }
 
             aFiles.Sort();
