@@ -45,6 +45,12 @@ namespace TxtMan.Tests
             Assert.Equal(0, oThreadForm.oThread.UnreadMsgs);
             Assert.Equal(Color.DimGray, Phone.Rows(oForm)[0].ForeColor);
             Assert.Equal(0, new ThreadList(FolderName.Inbox)["5559876543"].UnreadMsgs);
+
+            // Back: the hidden form still holds the thread, but a new text stays unread.
+            Phone.Click(oThreadForm, "menuBack");
+            Phone.Receive("5559876543", "", "Line 2");
+            Assert.False(oThreadForm.Visible);
+            Assert.Equal(1, oThreadForm.oThread.UnreadMsgs);
         }
 
         [Fact]

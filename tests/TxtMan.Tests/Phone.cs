@@ -22,16 +22,19 @@ namespace TxtMan.Tests
 
         static Phone()
         {
-            string sRoot = Path.Combine(Path.GetTempPath(), "TxtMan.Tests." + Guid.NewGuid());
+            string sRoot = Path.Combine(Path.GetTempPath(), "TxtMan.Tests");
             string sShipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "device");
             sDevice = Path.Combine(sRoot, "device");
             sConfig = Path.Combine(sRoot, "config");
+            if (Directory.Exists(sRoot))
+            {
+                Directory.Delete(sRoot, true);
+            }
             Directory.CreateDirectory(sDevice);
             foreach (string sFile in Directory.GetFiles(sShipped))
             {
                 File.Copy(sFile, Path.Combine(sDevice, Path.GetFileName(sFile)));
             }
-            AppDomain.CurrentDomain.ProcessExit += delegate { Directory.Delete(sRoot, true); };
             Environment.SetEnvironmentVariable("WM_DEVICE", sDevice);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", sConfig);
             // As ./start does: the phone's \Windows is /Windows.
