@@ -56,8 +56,8 @@ namespace TxtMan
 
         internal void LoadOptions()
         {
-            // Reads oOptions, so whatever values it holds at this point decide the sound and the
-            // interception mode.
+            // Applies oOptions, which MainForm_Load has loaded and OptionsForm replaces on Save:
+            // the sound and the interception mode.
             oSound = new Sound(oOptions.NewMsgSoundFullPath);
             // The interceptor of the options before is disposed, so each text is handled once.
             if (oInterceptor != null)
