@@ -18,9 +18,16 @@ namespace Microsoft.WindowsMobile.PocketOutlook
         public string MobileTelephoneNumber { get; set; } = "";
     }
 
-    public class OutlookSession
+    public class OutlookSession : IDisposable
     {
         public ContactFolder Contacts { get; } = new ContactFolder();
+
+        /// <summary>
+        /// The contacts were read whole, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 
     public class ContactFolder

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using Microsoft.WindowsMobile.Forms;
 using Microsoft.WindowsMobile.Status;
 using System.IO;
+using System.Net;
 using OpenNETCF.Notification;
 
 namespace TxtMan
@@ -85,8 +86,8 @@ namespace TxtMan
         internal void RefreshThreadList()
         {
             Color oColor = SystemColors.Control;
-            // Order comes from DateComparer; keys must be unique, so two threads with the same
-            // timestamp cannot both be added.
+            // Order comes from DateComparer, which keeps two threads with the same timestamp as
+            // two keys.
             SortedList<DateTime, SMSThread> slThreadList = new SortedList<DateTime, SMSThread>(new DateComparer());
             foreach (SMSThread oThread in oThreads.Values)
             {
@@ -338,6 +339,7 @@ namespace TxtMan
                     }
                 }
             }
+            oSession.Dispose();
             return oRetVal;
         }
 
@@ -425,7 +427,7 @@ namespace TxtMan
             oFile = File.CreateText(oThread.FullPathFilename);
             // The first line of every transcript file records the contact; messages are appended
             // after it.
-            oFile.WriteLine("<contact firstName='" + oContact.FirstName + "' lastName='" + oContact.LastName + "' mobileNum='" + oContact.MobileTelephoneNumber + "'/>");
+            oFile.WriteLine("<contact firstName='" + WebUtility.HtmlEncode(oContact.FirstName) + "' lastName='" + WebUtility.HtmlEncode(oContact.LastName) + "' mobileNum='" + WebUtility.HtmlEncode(oContact.MobileTelephoneNumber) + "'/>");
             oFile.Close();
             // Both callers check first that no thread uses this normalized number.
             oThreads.Add(oThread.NormalizedMobileNum, oThread);

@@ -18,8 +18,7 @@ namespace TxtMan
         public SMSThread(Contact oContact)
         {
             Contact = oContact;
-            // A new conversation is dated by its creation until a text is sent or received, so
-            // two new ones don't share one sort key in the list.
+            // A new conversation is dated by its creation until a text is sent or received.
             LastMsgSent = DateTime.Now;
         }
 

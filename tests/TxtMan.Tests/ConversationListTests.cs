@@ -32,10 +32,14 @@ namespace TxtMan.Tests
             SMSThread oOld = Saved(oList, "Old", "5551110001", new DateTime(2026, 3, 7, 15, 5, 0), new DateTime(2026, 3, 1), 0);
             Saved(oList, "Unread", "5551110002", new DateTime(2026, 3, 9, 9, 30, 0), new DateTime(2026, 3, 2), 2);
             Saved(oList, "SentTo", "5551110003", DateTime.MinValue, new DateTime(2026, 3, 8, 12, 0, 0), 0);
+            // Two threads with neither a sent nor a received text share the default timestamp.
+            Saved(oList, "Blank", "5551110004", DateTime.MinValue, DateTime.MinValue, 0);
+            Saved(oList, "Empty", "5551110005", DateTime.MinValue, DateTime.MinValue, 0);
             oList.SaveThreadList();
 
             oForm = Phone.Restart();
             ListView.ListViewItemCollection aRows = Phone.Rows(oForm);
+            Assert.Equal(5, aRows.Count);
             Assert.Equal(new string[] { "Unread Last", "SentTo Last", "Old Last" },
                 new string[] { aRows[0].Text, aRows[1].Text, aRows[2].Text });
             Assert.Equal("3/07", aRows[2].SubItems[1].Text);
