@@ -42,16 +42,16 @@ namespace TxtMan
             this.cboxVibrate.Checked = oOptions.Vibrate;
             this.cboxDontTrap.Checked = oOptions.DontTrapMsgs;
             // Indexes follow the Items order set in InitializeComponent (Short, Medium, Long); a
-            // stored duration outside 500/1000/1500 shows as Medium.
+            // stored duration that is none of the three shows as Medium.
             switch (oOptions.VibrateDur)
             {
-                case 500:
+                case (int)VibrateDuration.Short:
                     this.ddVibrateDur.SelectedIndex = 0;
                     break;
-                case 1000:
+                case (int)VibrateDuration.Medium:
                     this.ddVibrateDur.SelectedIndex = 1;
                     break;
-                case 1500:
+                case (int)VibrateDuration.Long:
                     this.ddVibrateDur.SelectedIndex = 2;
                     break;
                 default:
@@ -137,20 +137,20 @@ namespace TxtMan
             oOptions.SetDontTrapMsgs(cboxDontTrap.Checked);
 
             // Matches on the display text, so these strings must equal the Items added in
-            // InitializeComponent; any other text saves 500.
+            // InitializeComponent; any other text saves Short.
             switch (ddVibrateDur.Text)
             {
                 case "Short":
-                    oOptions.SetVibrateDur(500);
+                    oOptions.SetVibrateDur((int)VibrateDuration.Short);
                     break;
                 case "Medium":
-                    oOptions.SetVibrateDur(1000);
+                    oOptions.SetVibrateDur((int)VibrateDuration.Medium);
                     break;
                 case "Long":
-                    oOptions.SetVibrateDur(1500);
+                    oOptions.SetVibrateDur((int)VibrateDuration.Long);
                     break;
                 default:
-                    oOptions.SetVibrateDur(500);
+                    oOptions.SetVibrateDur((int)VibrateDuration.Short);
                     break;
             }
 
@@ -208,13 +208,13 @@ namespace TxtMan
             switch (ddVibrateDur.Text)
             {
                 case "Short":
-                    OpenNETCF.Notification.Vibrate.Play(500);
+                    OpenNETCF.Notification.Vibrate.Play((int)VibrateDuration.Short);
                     break;
                 case "Medium":
-                    OpenNETCF.Notification.Vibrate.Play(1000);
+                    OpenNETCF.Notification.Vibrate.Play((int)VibrateDuration.Medium);
                     break;
                 case "Long":
-                    OpenNETCF.Notification.Vibrate.Play(1500);
+                    OpenNETCF.Notification.Vibrate.Play((int)VibrateDuration.Long);
                     break;
                 default:
                     break;
