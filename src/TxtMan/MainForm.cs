@@ -323,7 +323,6 @@ namespace TxtMan
         private Contact GetContact(string sMobileNum)
         {
             OutlookSession oSession;
-            Contact oContact;
             Contact oRetVal = null;
 
             oSession = new OutlookSession();
@@ -333,8 +332,7 @@ namespace TxtMan
                 {
                     if (PhoneNumber.PhoneNumbersMatch(oItem.MobileTelephoneNumber, sMobileNum))
                     {
-                        oContact = oItem;
-                        oRetVal = oContact;
+                        oRetVal = oItem;
                         break;
                     }
                 }
