@@ -36,9 +36,9 @@ namespace TxtMan
         {
             InitializeComponent();
             sAppDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\" + sAPPNAME;
-            // Parses to the default DateTime value, which a thread keeps as LastMsgReceived until
-            // a message arrives.
-            dtNull = DateTime.Parse("01/01/0001 12:00:00 AM");
+            // The default DateTime value, which a thread keeps as LastMsgReceived until a message
+            // arrives.
+            dtNull = DateTime.MinValue;
             oOptions = new Options();
         }
 
